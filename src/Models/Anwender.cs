@@ -279,10 +279,10 @@ public partial class Anwender : BaseViewModel
         string jsonText;
         using var client = new System.Net.WebClient();
         var values = new System.Collections.Specialized.NameValueCollection();
-        string uri = "https://vereinsserver.example/wettkampf_verein/php/sqlAnwender.php";
+        string uri = HilfProgramme.ServerAdresse("https://vereinsserver.example/wettkampf_verein/php/sqlAnwender.php");
 
         values.Add("action", "allesLaden");
-        values.Add("Id_verein", "1001");
+        values.Add("Id_verein", BaseViewModel.vereinWahl.Nummer.ToString());
         values.Add("Id_anwender", "0");
         values.Add("password", "");
 

@@ -20,7 +20,7 @@ public static class DatenLaden
         
         using (WebClient client = new WebClient())
         {
-            string url = "https://vereinsdaten.example/wettkampf_verein/php/sqlLaden.php";
+            string url = HilfProgramme.ServerAdresse("https://vereinsdaten.example/wettkampf_verein/php/sqlLaden.php");
 
             NameValueCollection values = new NameValueCollection();
             values.Add("action", "allesLaden");

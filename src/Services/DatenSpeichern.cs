@@ -16,7 +16,7 @@ namespace WettkampfVereinAPP.Services
 
                 var values = new NameValueCollection();
 
-                string uri = "https://vereinsserver.example/wettkampf_verein/php/sqlSpeichern.php";
+                string uri = HilfProgramme.ServerAdresse("https://vereinsserver.example/wettkampf_verein/php/sqlSpeichern.php");
 
                 values.Add("action", "insertUpdate");
                 values.Add("sqlText", sqlText);

@@ -3,7 +3,6 @@ using System.Text.Json;
 using CommunityToolkit.Mvvm.Input;
 using WettkampfVereinAPP.Models;
 using WettkampfVereinAPP.Services;
-using WettkampfVereinAPP.Views.Dialoge;
 
 namespace WettkampfVereinAPP.ViewModels
 {

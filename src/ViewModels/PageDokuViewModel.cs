@@ -1,6 +1,4 @@
 using WettkampfVereinAPP.Models;
-using WettkampfVereinAPP.Views.Seiten;
-using WettkampfVereinAPP.Views.Dialoge;
 
 namespace WettkampfVereinAPP.ViewModels
 {

@@ -4,7 +4,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using WettkampfVereinAPP.Models;
 using WettkampfVereinAPP.Services;
-using WettkampfVereinAPP.Views.Dialoge;
 
 namespace WettkampfVereinAPP.ViewModels
 {
@@ -212,10 +211,11 @@ namespace WettkampfVereinAPP.ViewModels
             if (!result.Contains("Verein oder Benutzername oder Passwort falsch"))
             {
                 ergebnisListe = JsonSerializer.Deserialize<List<Ergebnis>>(result);
+                MitgliedErgebnisListe.Clear();
+                WettkampfListe.Clear();
                 if (ergebnisListe.Count > 0)
                 {
                     List<Wettbewerb> wettkampfListeSortiert = new List<Wettbewerb>();
-                    MitgliedErgebnisListe.Clear();
                     int lastWettkampfId =-1;
                     foreach (var eintrag in ergebnisListe)
                     {                        
@@ -230,7 +230,6 @@ namespace WettkampfVereinAPP.ViewModels
                         }
                         MitgliedErgebnisListe.Add(eintrag);
                     }
-                    WettkampfListe.Clear();
                     //Wettbewerbe nach aktiv sortieren
                         wettkampfListeSortiert.Sort(
                         (l, r) => r.Aktiv.CompareTo(l.Aktiv));
@@ -269,6 +268,30 @@ namespace WettkampfVereinAPP.ViewModels
             MitgliederLaden(CbAktivMitglied);
             
             MitgliedWahl = null;
+        }
+
+        /// <summary>
+        /// löscht das gewischte Mitglied und seine Ergebnisse
+        /// </summary>
+        [RelayCommand(CanExecute = nameof(ButtonSichtbar))]
+        public async Task LoeschMitglied(Mitglied mitglied)
+        {
+            if (mitglied == null) { return; }
+            if (!TesteInternet.testeInternet())
+            {
+                await Shell.Current.DisplayAlert(
+                     "Kein Internet",
+                     "Bitte sorgen Sie für eine Internetverbindung",
+                     "Ok");
+                return;
+            }
+            bool answer = await Shell.Current.DisplayAlert($"Mitglied {mitglied.Fullname} löschen", "Wirklich löschen?\nEs werden auch alle Ergebnisse gelöscht!", "Ja", "Nein");
+            if (answer)
+            {
+                DatenSpeichern.speichernMitSql(vereinWahl.Nummer, $"DELETE FROM `ver_mitglied_{vereinWahl.Nummer}` where Id={mitglied.Id}");
+                DatenSpeichern.speichernMitSql(vereinWahl.Nummer, $"DELETE FROM `ver_ergebnis_{vereinWahl.Nummer}` where Id_mitglied={mitglied.Id}");
+                MitgliederLaden(CbAktivMitglied);
+            }
         }
 
         public Mitglied MitgliedWahl
@@ -325,6 +348,7 @@ namespace WettkampfVereinAPP.ViewModels
                 OnPropertyChanged();
                 UpdateMitgliedCommand.NotifyCanExecuteChanged();
                 NeuesMitgliedAnlegenCommand.NotifyCanExecuteChanged();
+                LoeschMitgliedCommand.NotifyCanExecuteChanged();
                 MitgliederLaden(cbAktivMitglied);
                 CbAnzeigenWettbewerbe = false;
                 CbAnzeigenErgebnisse = false;

@@ -18,6 +18,13 @@ namespace WettkampfVereinAPP.ViewModels
 
 
         public ObservableCollection<Wettbewerb> WettbewerbListe { get; set; } = new ObservableCollection<Wettbewerb>();
+        private static PageVereinViewModel instanz;
+
+        /// <summary>
+        /// das ViewModel, das sich alle Seiten PageVerein teilen
+        /// </summary>
+        public static PageVereinViewModel Instanz => instanz ??= new PageVereinViewModel();
+
         public PageVereinViewModel()
         {
             Title = "";
@@ -220,19 +227,37 @@ namespace WettkampfVereinAPP.ViewModels
                 cbSeiteNeuLaden = value;
                 OnPropertyChanged(nameof(CbSeiteNeuLaden));
                 WettkampfLaden(cbAktivWettbewerb);
-                LoeschenWettkampfCommand.NotifyCanExecuteChanged();
-                UpdateWettkampfCommand.NotifyCanExecuteChanged();
-                NeuenWettkampfAnlegenCommand.NotifyCanExecuteChanged();
-                if (WettbewerbWahl != null && anwenderWahl.RechteEnum != Anwender.Rechte_enum.Lesen)
-                {
-                    CbRechtSchreiben = false;
-                    CbRechtSchreiben = true;
-                }
-                else
-                {
-                    CbRechtSchreiben = true;
-                    CbRechtSchreiben = false;
-                }
+                RechteAktualisieren();
+            }
+        }
+
+        /// <summary>
+        /// macht den gewählten Wettbewerb der Liste zur Auswahl, die auch die Seite Wettkampf zeigt
+        /// </summary>
+        [RelayCommand]
+        public void SelectWettkampfNamen(object liste)
+        {
+            if (liste is CollectionView collectionView && collectionView.SelectedItem is Wettbewerb wettbewerb)
+            {
+                WettbewerbWahl = wettbewerb;
+            }
+            RechteAktualisieren();
+        }
+
+        private void RechteAktualisieren()
+        {
+            LoeschenWettkampfCommand.NotifyCanExecuteChanged();
+            UpdateWettkampfCommand.NotifyCanExecuteChanged();
+            NeuenWettkampfAnlegenCommand.NotifyCanExecuteChanged();
+            if (WettbewerbWahl != null && anwenderWahl.RechteEnum != Anwender.Rechte_enum.Lesen)
+            {
+                CbRechtSchreiben = false;
+                CbRechtSchreiben = true;
+            }
+            else
+            {
+                CbRechtSchreiben = true;
+                CbRechtSchreiben = false;
             }
         }
 

@@ -97,6 +97,8 @@ public partial class PageWettkampfViewModel : BaseViewModel
         get { return cbSeiteNeuLaden; }
         set
         {
+            // ein gelöschter Wettbewerb (null) heißt: kein Wettbewerb gewählt
+            wettbewerbWahl ??= new Wettbewerb();
             cbSeiteNeuLaden = value;
             OnPropertyChanged(nameof(CbSeiteNeuLaden));
             TeilnehmerWahl = null;

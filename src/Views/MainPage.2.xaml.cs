@@ -21,12 +21,6 @@ public partial class MainPage : ContentPage
     private Button PagePasswortStarten;
     private Button PageDokuStarten;
 
-    public MainPage(WettkampfVereinAPP.ViewModels.MainPageViewModel viewModel)
-    {
-        InitializeComponent();
-        BindingContext = viewModel;
-    }
-
     /// <summary>
     /// Builds the whole page in code. The attribute tells the compiler every listed field is set
     /// here, so the constructor's call to this method counts as initialising them; a new field read
@@ -195,12 +189,8 @@ public partial class MainPage : ContentPage
         Grid.SetRow(anwenderListe, 0);
         anwenderListe.SelectionChanged += AnwenderSelected;
 
-        var anwenderTemplate = new DataTemplate();
-        var templateAccessors = new BindingAccessors();
-        templateAccessors.parentValues = new object[] { anwenderTemplate, anwenderListe, BereichAnwender, mainGrid, this };
-        templateAccessors.root = this;
-        anwenderTemplate.LoadTemplate = templateAccessors.LoadDataTemplate;
-        anwenderListe.ItemTemplate = anwenderTemplate;
+        Resources.Add("Auflistung", FindStyle("Auflistung"));
+        anwenderListe.ItemTemplate = LoadDataTemplate();
         BereichAnwender.Children.Add(anwenderListe);
         mainGrid.Children.Add(BereichAnwender);
 
@@ -389,35 +379,5 @@ public partial class MainPage : ContentPage
             return globalValue as Style;
         }
         return null;
-    }
-
-    /// <summary>
-    /// Raised through the two-way binding on VereinLoginOk, so a view-model change to that flag
-    /// shows or hides the member list.
-    /// </summary>
-    async void cbLoginVereinOkChecked(System.Object? sender, CheckedChangedEventArgs e)
-    {
-        BereichAnwender.IsVisible = e.Value;
-        await Task.Run(()=> Console.WriteLine("CB_Login_Verein_Ok.IsChecked Aktiv"));
-
-    }
-
-    async void cbLoginAnwenderOkChecked(System.Object? sender, CheckedChangedEventArgs e)
-    {
-        AnwenderPasswort.IsVisible = e.Value;
-        await Task.Run(()=>Console.WriteLine("cbLoginAnwenderOk.IsChecked Aktiv"));
-    }
-
-    /// <summary>
-    /// Clears the member password when the selection changes while the password area is shown, so a
-    /// password typed for one member is not sent for another.
-    /// </summary>
-    async void AnwenderSelected(System.Object? sender, SelectionChangedEventArgs e)
-    {
-        if(AnwenderPasswort.IsVisible == true)
-        {
-            PasswortAnwenderEntry.Text ="";
-        }
-        await Task.Run(()=>Console.WriteLine("AnwenderSelected Aktiv"));
     }
 }

@@ -56,6 +56,8 @@ public partial class MainPage : ContentPage
 
     private void AnwenderSelected(object? sender, SelectionChangedEventArgs e)
     {
+        // A password typed for one user is not sent for another.
+        PasswortAnwenderEntry.Text = "";
         AnwenderPasswort.IsVisible = true;
     }
 

@@ -1,5 +1,3 @@
-using CommunityToolkit.Maui.Layouts;
-using CommunityToolkit.Maui.Views;
 using WettkampfVereinAPP.ViewModels;
 using WettkampfVereinAPP.Models;
 
@@ -7,9 +5,17 @@ namespace WettkampfVereinAPP.Views;
 
 public partial class PageMitglied : ContentPage
 {
-    public PageMitglied()
+    public PageMitglied(PageMitgliedViewModel viewModel)
     {
         InitializeComponent();
+        BindingContext = viewModel;
+    }
+
+    protected override void OnAppearing()
+    {
+        base.OnAppearing();
+        // Seite neu laden: Liste und Befehle
+        SeiteNeuLaden.IsChecked = !SeiteNeuLaden.IsChecked;
     }
 
     #region ButtonSchließenUnterhalbDesToolbars
@@ -27,12 +33,23 @@ public partial class PageMitglied : ContentPage
 
     /// <summary>
     /// Selection changes reach the view model here; it assumes the page's BindingContext is a
-    /// MitgliedViewModel, otherwise the cast throws.
+    /// PageMitgliedViewModel, otherwise the cast throws.
     /// </summary>
     private void MitgliedSelectChanged(object? sender, SelectionChangedEventArgs e)
     {
-        var vm = (MitgliedViewModel)this.BindingContext;
-        vm.MitgliedAuswahlChanged();
+        var vm = (PageMitgliedViewModel)this.BindingContext;
+        vm.MitgliedSelectChange(vm.MitgliedWahl);
+    }
+
+    /// <summary>
+    /// Das Löschen selbst macht LoeschMitgliedCommand mit dem gewischten Mitglied; ist es das
+    /// gewählte, wird es hier abgewählt, damit es nicht weiter zum Ändern angezeigt wird.
+    /// </summary>
+    private void SwipeItemDelete_OnInvoked(object? sender, EventArgs e)
+    {
+        var vm = (PageMitgliedViewModel)this.BindingContext;
+        if (vm.MitgliedWahl == ((SwipeItem)sender).BindingContext)
+            vm.MitgliedWahl = null;
     }
 
 }

@@ -23,6 +23,8 @@ namespace WettkampfVereinAPP.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            // Seite neu laden: Liste, Rechte und Befehle
+            SeiteNeuLaden.IsChecked = !SeiteNeuLaden.IsChecked;
 
             if (bSportBewerb == false)
             {

@@ -1,5 +1,3 @@
-using CommunityToolkit.Maui.Core.Extensions;
-using CommunityToolkit.Maui.Views;
 using System;
 using WettkampfVereinAPP.Models;
 using WettkampfVereinAPP.ViewModels;
@@ -15,12 +13,13 @@ public partial class PageVerein : ContentPage
     {
         InitializeComponent();
         // All instances of this page share the single view model instance.
-        BindingContext = PageVereinVM.Instanz;
+        BindingContext = PageVereinViewModel.Instanz;
+        WettbewerbListe.ItemTemplate = new DataTemplate(new DataTemplateScope().LoadDataTemplate);
     }
 
     private void CbRechtSchreibenCheckedChange(object sender, CheckedChangedEventArgs e)
     {
-        // CbRechtSchreiben is hidden and driven only through its OneWayToSource binding, so this
+        // CbRechtSchreiben is hidden and driven by the view model through its binding, so this
         // handler is what turns write rights into the enabled state of the create button.
         if((bool)CbRechtSchreiben.IsChecked)
             ButtonNeuenWettbewerbAnlegen.IsEnabled = true;
@@ -31,7 +30,7 @@ public partial class PageVerein : ContentPage
 
     void WettkampfSelectChanged(System.Object sender, Microsoft.Maui.Controls.SelectionChangedEventArgs e)
     {
-        PageVereinVM? context = BindingContext as PageVereinVM;
+        PageVereinViewModel? context = BindingContext as PageVereinViewModel;
         if (context != null)
         {
             if (context.SelectWettkampfNamenCommand != null)

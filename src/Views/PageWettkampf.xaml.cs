@@ -1,11 +1,91 @@
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
+using WettkampfVereinAPP.ViewModels;
 
 namespace WettkampfVereinAPP.Views;
 
 public partial class PageWettkampf : ContentPage
 {
+    private Grid SeitenLayout;
+    private CheckBox SeiteNeuLaden;
+    private CheckBox cbSeiteAnzeigen;
+    private Grid SwitchesAnzeigeSortieren;
+    private Switch SwitchNurMitErgebnis;
+    private VerticalStackLayout WettbewerbInfo;
+    private HorizontalStackLayout TeilnehmerUeberschrift;
+    private CollectionView TeilnehmerListe;
+    private Grid TeilnehmerDetail;
+    private CollectionView TeilnehmerErgebnisListe;
+    private HorizontalStackLayout BorderErgebnisAendern;
+    private Grid ErgebnisAendern;
+    private Border ButtonUpdateErgebnis;
+    private Entry EntryErgebnis;
+
+    public PageWettkampf(PageWettkampfViewModel viewModel)
+    {
+        InitializeComponent();
+        BindingContext = viewModel;
+        // Ergebnisse und Ergebnis ändern erst nach der Auswahl zeigen
+        TeilnehmerDetail.IsVisible = false;
+        ErgebnisAendernAnzeigen(false);
+    }
+
+    protected override void OnAppearing()
+    {
+        base.OnAppearing();
+        // Seite für den auf der Seite Wettbewerbe gewählten Wettbewerb neu laden
+        SeiteNeuLaden.IsChecked = !SeiteNeuLaden.IsChecked;
+    }
+
+    /// <summary>
+    /// ohne gewählten Wettbewerb werden Listen und Schalter versteckt
+    /// </summary>
+    private void cbSeiteAnzeigenChecked(object? sender, CheckedChangedEventArgs e)
+    {
+        SwitchesAnzeigeSortieren.IsVisible = e.Value;
+        WettbewerbInfo.IsVisible = e.Value;
+        TeilnehmerUeberschrift.IsVisible = e.Value;
+        TeilnehmerListe.IsVisible = e.Value;
+        if (!e.Value)
+        {
+            TeilnehmerDetail.IsVisible = false;
+            ErgebnisAendernAnzeigen(false);
+        }
+    }
+
+    private void TeilnehmerDetailFuellen(object? sender, SelectionChangedEventArgs e)
+    {
+        TeilnehmerDetail.IsVisible = TeilnehmerListe.SelectedItem != null;
+        ErgebnisAendernAnzeigen(((PageWettkampfViewModel)BindingContext).ErgebnisWahl != null);
+    }
+
+    private void ErgebnisAendernFuellen(object? sender, SelectionChangedEventArgs e)
+    {
+        // ErgebnisWahl bleibt leer, wenn der Anwender nur lesen darf
+        ErgebnisAendernAnzeigen(((PageWettkampfViewModel)BindingContext).ErgebnisWahl != null);
+    }
+
+    private void NeuesErgebnisAnlegenClick(object? sender, EventArgs e)
+    {
+        if (((PageWettkampfViewModel)BindingContext).ErgebnisWahl != null)
+        {
+            ErgebnisAendernAnzeigen(true);
+            EntryErgebnis.Focus();
+        }
+    }
+
+    private void SpeichernClick(object? sender, EventArgs e)
+    {
+        ErgebnisAendernAnzeigen(false);
+    }
+
+    private void ErgebnisAendernAnzeigen(bool anzeigen)
+    {
+        BorderErgebnisAendern.IsVisible = anzeigen;
+        ErgebnisAendern.IsVisible = anzeigen;
+    }
+
     private void InitializeComponent()
     {
         SetBinding(TitleProperty, new Binding("Title"));
@@ -425,5 +505,82 @@ public partial class PageWettkampf : ContentPage
             return wert as Style;
         }
         return null;
+    }
+
+    private sealed class ParticipantTemplateScope
+    {
+        public object[] parentValues;
+        public PageWettkampf root;
+
+        /// <summary>
+        /// ein Teilnehmer: Name, Anzahl gültiger Ergebnisse, Ergebnis und Durchschnitt
+        /// </summary>
+        internal object LoadDataTemplate()
+        {
+            Grid gridTeilnehmer = new Grid { Style = root.StilAusRessourcen("Auflistung") };
+            gridTeilnehmer.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Star));
+            gridTeilnehmer.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Auto));
+            gridTeilnehmer.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Auto));
+            gridTeilnehmer.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Auto));
+
+            Label labelName = new Label();
+            labelName.SetBinding(Label.TextProperty, new Binding("Fullname"));
+            gridTeilnehmer.Add(labelName, 0, 0);
+
+            Label labelAnzahl = new Label { Margin = new Thickness(10, 0, 0, 0) };
+            labelAnzahl.SetBinding(Label.TextProperty, new Binding("Anzahl_Ergebnisse", stringFormat: "Anzahl: {0}"));
+            labelAnzahl.SetBinding(Label.TextColorProperty, new Binding("FarbeLableAnzahlErgebnisse"));
+            gridTeilnehmer.Add(labelAnzahl, 1, 0);
+
+            Label labelErgebnis = new Label { Margin = new Thickness(10, 0, 0, 0) };
+            labelErgebnis.SetBinding(Label.TextProperty, new Binding("Ergebnis", stringFormat: "Ergebnis: {0}"));
+            gridTeilnehmer.Add(labelErgebnis, 2, 0);
+
+            Label labelDurchschnitt = new Label { Margin = new Thickness(10, 0, 0, 0) };
+            labelDurchschnitt.SetBinding(Label.TextProperty, new Binding("ErgebnisDurchschnitt", stringFormat: "Schnitt: {0:0.##}"));
+            gridTeilnehmer.Add(labelDurchschnitt, 3, 0);
+
+            return gridTeilnehmer;
+        }
+    }
+
+    private sealed class ResultTemplateScope
+    {
+        public object[] parentValues;
+        public PageWettkampf root;
+
+        /// <summary>
+        /// ein Ergebnis: Runde, Datum, Punkte, Wertung, gültig und Info
+        /// </summary>
+        internal object LoadDataTemplate()
+        {
+            Grid gridErgebnis = new Grid { ColumnSpacing = 10, Style = root.StilAusRessourcen("Auflistung") };
+
+            Label labelRunde = new Label();
+            labelRunde.SetBinding(Label.TextProperty, new Binding("Runde", stringFormat: "Runde: {0}"));
+            gridErgebnis.Add(labelRunde, 0, 0);
+
+            Label labelDatum = new Label();
+            labelDatum.SetBinding(Label.TextProperty, new Binding("DatumDate", stringFormat: "{0:d}"));
+            gridErgebnis.Add(labelDatum, 1, 0);
+
+            Label labelPunkte = new Label();
+            labelPunkte.SetBinding(Label.TextProperty, new Binding("Punkte", stringFormat: "Punkte: {0}"));
+            gridErgebnis.Add(labelPunkte, 2, 0);
+
+            Label labelWertung = new Label();
+            labelWertung.SetBinding(Label.TextProperty, new Binding("Wertung", stringFormat: "Wertung: {0}"));
+            gridErgebnis.Add(labelWertung, 3, 0);
+
+            Label labelGueltig = new Label();
+            labelGueltig.SetBinding(Label.TextProperty, new Binding("Eintrag_OK_String", stringFormat: "Gültig: {0}"));
+            gridErgebnis.Add(labelGueltig, 4, 0);
+
+            Label labelInfo = new Label();
+            labelInfo.SetBinding(Label.TextProperty, new Binding("Info"));
+            gridErgebnis.Add(labelInfo, 5, 0);
+
+            return gridErgebnis;
+        }
     }
 }

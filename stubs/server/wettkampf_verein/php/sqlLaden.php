@@ -1,0 +1,15 @@
+<?php
+// Club server stand-in: runs the posted SELECT (sqlText) for club Id_verein and answers its rows
+// as a JSON array.
+require __DIR__ . '/../../verbindung.php';
+
+$db = verbindung();
+if (verein($db) === null) {
+    echo VEREIN_FALSCH;
+    exit;
+}
+try {
+    echo zeilenAlsJson($db->query($_POST['sqlText'] ?? ''));
+} catch (mysqli_sql_exception $fehler) {
+    echo $fehler->getMessage();
+}
