@@ -83,6 +83,19 @@ public abstract class AppTest
         throw new Xunit.Sdk.XunitException($"nach '{text}' ist nichts bedienbar");
     }
 
+    /// <summary>wählt den Listeneintrag, in dem text steht</summary>
+    protected void Waehle(string text)
+    {
+        var zeilen = Seite.Split('\n');
+        int zeile = Array.FindIndex(zeilen, z => z.Contains(text));
+        Assert.True(zeile >= 0, $"'{text}' fehlt auf der Seite:\n{string.Join('\n', zeilen)}");
+        while (!zeilen[zeile].Contains("Eintrag:"))
+        {
+            zeile--;
+        }
+        geraet.Eingabe(Regex.Match(zeilen[zeile], @"\[(\d+)\]").Groups[1].Value);
+    }
+
     /// <summary>tippt, schaltet oder wählt das k-te bedienbare Element ab text</summary>
     protected void Tippe(string text, int k = 0) => geraet.Eingabe($"{Nummer(text, k)}");
 
@@ -99,7 +112,7 @@ public abstract class AppTest
     protected void Anmelden(string anwender = "Max", string passwort = "adminpw")
     {
         VereinAnmelden();
-        Tippe(anwender);
+        Waehle(anwender);
         Eingeben("Passwort vom Anwender:", passwort);
         Tippe("(Login Anwender)");
     }

@@ -1,0 +1,85 @@
+using Xunit;
+
+namespace WettkampfVereinAPP.Tests;
+
+public class LoginTests : AppTest
+{
+    [Fact]
+    public void VereinLoginMitFalschemPasswortWirdAbgelehnt()
+    {
+        VereinAnmelden(passwort: "falsch");
+        Assert.Contains("Meldung: Login Verein: Verein oder Passwort falsch [Ok]", ausgabe);
+        Assert.Contains("(Login Verein)", Seite);
+    }
+
+    [Fact]
+    public void UnbekannterVereinWirdAbgelehnt()
+    {
+        VereinAnmelden(nummer: "4711");
+        Assert.Contains("Meldung: Login Verein: Verein oder Passwort falsch [Ok]", ausgabe);
+        Assert.Contains("(Login Verein)", Seite);
+    }
+
+    [Fact]
+    public void VereinLoginZeigtVereinLizenzUndAnwender()
+    {
+        Sql("INSERT INTO ver_anwender_1001 (Id_Verein, Name, Vorname, Pwort, Rechte) VALUES (1001, 'Leser', 'Lea', 'lesepw', 10);");
+        VereinAnmelden();
+        string seite = Seite;
+        Assert.Contains("Schützenverein Musterdorf", seite);
+        Assert.Contains("Datum: 2027-12-31", seite);
+        Assert.Contains("Recht: Admin", seite);
+        Assert.Contains("Lea", seite);
+        Assert.DoesNotContain("(Login Verein)", seite);
+        Assert.DoesNotContain("Tabs:", seite);
+    }
+
+    [Fact]
+    public void AnwenderLoginMitFalschemPasswortWirdAbgelehnt()
+    {
+        Anmelden(passwort: "falsch");
+        Assert.Contains("Meldung: Login Anwender: Anwender oder Passwort falsch [Ok]", ausgabe);
+        string seite = Seite;
+        Assert.Contains("(Login Anwender)", seite);
+        Assert.DoesNotContain("Tabs:", seite);
+    }
+
+    [Fact]
+    public void AnwenderLoginZeigtNameRechteSeitenUndTabs()
+    {
+        Anmelden();
+        string seite = Seite;
+        Assert.Contains("Max Muster", seite);
+        Assert.Contains("Recht: Admin", seite);
+        Assert.Contains("(Anwender Verwalten)", seite);
+        Assert.Contains("(Passwort Verwalten)", seite);
+        Assert.Contains("(Dokumentation)", seite);
+        Assert.Contains("Tabs:", seite);
+        Assert.DoesNotContain("(Login Anwender)", seite);
+    }
+
+    [Fact]
+    public void AbmeldenFuehrtZumVereinLogin()
+    {
+        Anmelden();
+        Tippe("(Abmelden)");
+        string seite = Seite;
+        Assert.Contains("(Login Verein)", seite);
+        Assert.DoesNotContain("Tabs:", seite);
+        Assert.DoesNotContain("(Anwender Verwalten)", seite);
+        Assert.DoesNotContain("*", seite);
+    }
+
+    [Theory]
+    [InlineData("(Anwender Verwalten)", "== Anwender Verwalten")]
+    [InlineData("(Passwort Verwalten)", "== Passwort Verwalten")]
+    [InlineData("(Dokumentation)", "== Dokumentation")]
+    public void SeitenKnopfOeffnetSeite(string knopf, string titel)
+    {
+        Anmelden();
+        Tippe(knopf);
+        Assert.StartsWith(titel, Seite);
+        geraet.Eingabe("z");
+        Assert.Contains("Max Muster", Seite);
+    }
+}
