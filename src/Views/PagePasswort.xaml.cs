@@ -8,6 +8,8 @@ public partial class PagePasswort : ContentPage
     {
         InitializeComponent();
         BindingContext = viewModel;
+        // auch wenn die Rechte keine Box ändern, zeigen die Bereiche nur, was der Anwender darf
+        cbRechtChecked(this, null);
     }
 
     /// <summary>
