@@ -462,6 +462,7 @@ public partial class PageWettkampfViewModel : BaseViewModel
     [RelayCommand]
     public void UpdateSeite(Teilnehmer teilnehmer)
     {
+        wettbewerbWahl ??= new Wettbewerb();
         teilnehmer = TeilnehmerWahl;
         CbAnzeigenOk = false;
         CbAnzeigenOk = true;

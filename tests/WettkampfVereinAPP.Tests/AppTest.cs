@@ -66,11 +66,15 @@ public abstract class AppTest
         return text.Trim();
     }
 
+    /// <summary>wenn gesetzt, wird erst nach der Zeile gesucht, die diesen Text enthält</summary>
+    protected string Bereich;
+
     /// <summary>die Nummer des k-ten bedienbaren Elements ab der ersten Zeile, die text enthält</summary>
     protected int Nummer(string text, int k = 0)
     {
         var zeilen = Seite.Split('\n');
-        int start = Array.FindIndex(zeilen, z => z.Contains(text));
+        int bereich = Bereich == null ? 0 : Array.FindIndex(zeilen, z => z.Contains(Bereich));
+        int start = Array.FindIndex(zeilen, Math.Max(bereich, 0), z => z.Contains(text));
         Assert.True(start >= 0, $"'{text}' fehlt auf der Seite:\n{string.Join('\n', zeilen)}");
         foreach (var zeile in zeilen.Skip(start))
         {
