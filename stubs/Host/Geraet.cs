@@ -39,6 +39,7 @@ public class Geraet
         DispatcherProvider.SetCurrent(new SofortDispatcherProvider());
         RufeIntern(typeof(Connectivity), "SetCurrent", new Internet());
         RufeIntern(typeof(Launcher), "SetDefault", new Browser(this));
+        DependencyService.RegisterSingleton<IFontNamedSizeService>(new Schriftgroessen());
 
         MauiApp = MauiProgram.CreateMauiApp();
         var dienste = new Dienste(MauiApp.Services, Meldung);
@@ -227,8 +228,8 @@ public class Geraet
         foreach (var eintrag in liste.ItemsSource)
         {
             var ansicht = (View)liste.ItemTemplate.CreateContent();
-            ansicht.Parent = liste;
             ansicht.BindingContext = eintrag;
+            ansicht.Parent = liste;
             eintragsAnsichten.Add(ansicht);
             string gewaehlt = Equals(liste.SelectedItem, eintrag) ? "* " : "";
             text.AppendLine(einzug + (liste.SelectionMode != SelectionMode.None && liste.IsEnabled ? Nummer(_ => liste.SelectedItem = eintrag) : "")
@@ -273,6 +274,20 @@ public class Geraet
     {
         private readonly SofortDispatcher dispatcher = new();
         public IDispatcher GetForCurrentThread() => dispatcher;
+    }
+
+    /// <summary>die benannten Schriftgrößen (FontSize="Small"), die sonst die Plattform kennt</summary>
+    private sealed class Schriftgroessen : IFontNamedSizeService
+    {
+        public double GetNamedSize(NamedSize groesse, Type elementTyp, bool alteGroessen) => groesse switch
+        {
+            NamedSize.Micro => 10,
+            NamedSize.Small or NamedSize.Caption => 12,
+            NamedSize.Medium or NamedSize.Subtitle => 16,
+            NamedSize.Large or NamedSize.Header => 20,
+            NamedSize.Title => 24,
+            _ => 14,
+        };
     }
 
     private sealed class Internet : IConnectivity
