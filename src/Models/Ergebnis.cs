@@ -17,7 +17,7 @@ namespace WettkampfVereinAPP.Models
         public Ergebnis()
         {
             Info = string.Empty;
-            Eintrag_OK_String = "Ja";
+            Eintrag_OK_String = "Nein";
             Geaendert_Von = null;
         }
 
