@@ -14,14 +14,19 @@ function verbindung(): mysqli
     return $db;
 }
 
-// the club number the app posts, or null when no club of ver_verein has it
-function verein(mysqli $db): ?int
+// the club number the app posts; when no club of ver_verein has it, the answer is the text the
+// app checks for, and nothing else runs
+function verein(mysqli $db): int
 {
     $abfrage = $db->prepare('SELECT Id_Verein FROM ver_verein WHERE Id_Verein = ?');
     $nummer = (int)($_POST['Id_verein'] ?? 0);
     $abfrage->bind_param('i', $nummer);
     $abfrage->execute();
-    return $abfrage->get_result()->fetch_row() ? $nummer : null;
+    if (!$abfrage->get_result()->fetch_row()) {
+        echo VEREIN_FALSCH;
+        exit;
+    }
+    return $nummer;
 }
 
 function zeilenAlsJson(mysqli_result $ergebnis): string

@@ -4,18 +4,12 @@ namespace WettkampfVereinAPP.Tests;
 
 public class LoginTests : AppTest
 {
-    [Fact]
-    public void VereinLoginMitFalschemPasswortWirdAbgelehnt()
+    [Theory]
+    [InlineData("1001", "falsch")]
+    [InlineData("4711", "vereinpw")]
+    public void FalschesVereinPasswortOderUnbekannterVereinWirdAbgelehnt(string nummer, string passwort)
     {
-        VereinAnmelden(passwort: "falsch");
-        Assert.Contains("Meldung: Login Verein: Verein oder Passwort falsch [Ok]", ausgabe);
-        Assert.Contains("(Login Verein)", Seite);
-    }
-
-    [Fact]
-    public void UnbekannterVereinWirdAbgelehnt()
-    {
-        VereinAnmelden(nummer: "4711");
+        VereinAnmelden(nummer, passwort);
         Assert.Contains("Meldung: Login Verein: Verein oder Passwort falsch [Ok]", ausgabe);
         Assert.Contains("(Login Verein)", Seite);
     }

@@ -4,8 +4,4 @@ require __DIR__ . '/../../verbindung.php';
 
 $db = verbindung();
 $verein = verein($db);
-if ($verein === null) {
-    echo VEREIN_FALSCH;
-    exit;
-}
 echo zeilenAlsJson($db->query("SELECT * FROM ver_anwender_{$verein} ORDER BY Name, Vorname"));

@@ -4,10 +4,7 @@
 require __DIR__ . '/../../verbindung.php';
 
 $db = verbindung();
-if (verein($db) === null) {
-    echo VEREIN_FALSCH;
-    exit;
-}
+verein($db);
 try {
     echo zeilenAlsJson($db->query($_POST['sqlText'] ?? ''));
 } catch (mysqli_sql_exception $fehler) {

@@ -4,10 +4,7 @@
 require __DIR__ . '/../../verbindung.php';
 
 $db = verbindung();
-if (verein($db) === null) {
-    echo VEREIN_FALSCH;
-    exit;
-}
+verein($db);
 try {
     $db->query($_POST['sqlText'] ?? '');
     echo "OK: {$db->affected_rows} Zeile(n)";
