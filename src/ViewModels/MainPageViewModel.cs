@@ -82,7 +82,7 @@ namespace WettkampfVereinAPP.ViewModels
         [RelayCommand]
         public async Task LoginAnwender()
         {
-            if (AnwenderWahl == null || Passwort != AnwenderWahl.Pwort?.ToString())
+            if (AnwenderWahl == null || !AnwenderWahl.AktivBool || Passwort != AnwenderWahl.Pwort?.ToString())
             {
                 await Shell.Current.DisplayAlert("Login Anwender", "Anwender oder Passwort falsch", "Ok");
                 return;

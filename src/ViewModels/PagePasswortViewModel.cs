@@ -78,10 +78,10 @@ namespace WettkampfVereinAPP.ViewModels
                 CbRechtSchreiben = false;
         }
 
-        // Hochkommas für SQL-Textwerte verdoppeln
+        // Backslashes und Hochkommas für SQL-Textwerte verdoppeln
         private static string SqlWert(string wert)
         {
-            return wert?.Replace("'", "''");
+            return wert?.Replace("\\", "\\\\").Replace("'", "''");
         }
 
         [RelayCommand]

@@ -564,7 +564,12 @@ public partial class PageWettkampfViewModel : BaseViewModel
                 }
             }
         }
-        if (TeilnehmerWahl.Anzahl_Ergebnisse > 0)
+        if (TeilnehmerWahl.Anzahl_Ergebnisse < wettbewerbWahl.Runden_min)
+        {
+            TeilnehmerWahl.Ergebnis = 0;
+            TeilnehmerWahl.ErgebnisDurchschnitt = 0;
+        }
+        else if (TeilnehmerWahl.Anzahl_Ergebnisse > 0)
         {
             if (wettbewerbWahl.Runden_wertung < TeilnehmerWahl.Anzahl_Ergebnisse)
             {

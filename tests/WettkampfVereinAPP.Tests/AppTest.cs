@@ -53,7 +53,7 @@ public abstract class AppTest
     /// <summary>führt SQL in der Datenbank der Server-Attrappe aus und gibt die Ausgabe zurück</summary>
     protected static string Sql(string sql, string datenbank = "wettkampf_verein")
     {
-        var prozess = Process.Start(new ProcessStartInfo("mariadb", $"-N -B {datenbank}")
+        var prozess = Process.Start(new ProcessStartInfo("mariadb", $"-N -B -r {datenbank}")
         {
             RedirectStandardInput = true,
             RedirectStandardOutput = true,
@@ -97,7 +97,9 @@ public abstract class AppTest
         {
             zeile--;
         }
-        geraet.Eingabe(Regex.Match(zeilen[zeile], @"\[(\d+)\]").Groups[1].Value);
+        var nummer = Regex.Match(zeilen[zeile], @"\[(\d+)\]");
+        Assert.True(nummer.Success, $"'{text}' ist nicht wählbar:\n{string.Join('\n', zeilen)}");
+        geraet.Eingabe(nummer.Groups[1].Value);
     }
 
     /// <summary>tippt, schaltet oder wählt das k-te bedienbare Element ab text</summary>

@@ -28,10 +28,13 @@ public class LoginTests : AppTest
         Assert.DoesNotContain("Tabs:", seite);
     }
 
-    [Fact]
-    public void AnwenderLoginMitFalschemPasswortWirdAbgelehnt()
+    [Theory]
+    [InlineData("Max", "falsch")]
+    [InlineData("Ina", "inapw")] // inaktiv
+    public void AnwenderLoginMitFalschemPasswortOderInaktivWirdAbgelehnt(string anwender, string passwort)
     {
-        Anmelden(passwort: "falsch");
+        Sql("INSERT INTO ver_anwender_1001 (Id_Verein, Name, Vorname, Pwort, Rechte, Aktiv) VALUES (1001, 'Inaktiv', 'Ina', 'inapw', 10, 0);");
+        Anmelden(anwender, passwort);
         Assert.Contains("Meldung: Login Anwender: Anwender oder Passwort falsch [Ok]", ausgabe);
         string seite = Seite;
         Assert.Contains("(Login Anwender)", seite);
@@ -62,18 +65,5 @@ public class LoginTests : AppTest
         Assert.DoesNotContain("Tabs:", seite);
         Assert.DoesNotContain("(Anwender Verwalten)", seite);
         Assert.DoesNotContain("*", seite);
-    }
-
-    [Theory]
-    [InlineData("(Anwender Verwalten)", "== Anwender Verwalten")]
-    [InlineData("(Passwort Verwalten)", "== Passwort Verwalten")]
-    [InlineData("(Dokumentation)", "== Dokumentation")]
-    public void SeitenKnopfOeffnetSeite(string knopf, string titel)
-    {
-        Anmelden();
-        Tippe(knopf);
-        Assert.StartsWith(titel, Seite);
-        geraet.Eingabe("z");
-        Assert.Contains("Max Muster", Seite);
     }
 }

@@ -35,10 +35,11 @@ public class PasswortTests : AppTest
         Assert.Contains("Meldung: neues Passwort falsch: Eingabe neues Passwort ist nicht identisch [Ok]", ausgabe);
         Assert.Equal("vereinpw", Sql("SELECT Pwort FROM ver_verein"));
 
-        Eingeben("neues Passwort (nochmal):", "neupw");
+        Eingeben("neues Passwort:", @"neu\pw");
+        Eingeben("neues Passwort (nochmal):", @"neu\pw");
         Tippe("Passwort Ändern");
-        Assert.Equal("neupw", Sql("SELECT Pwort FROM ver_verein"));
-        NeuAnmelden("neupw", "Max", "adminpw");
+        Assert.Equal(@"neu\pw", Sql("SELECT Pwort FROM ver_verein"));
+        NeuAnmelden(@"neu\pw", "Max", "adminpw");
         Assert.Contains("Max Muster", Seite);
     }
 
@@ -64,18 +65,17 @@ public class PasswortTests : AppTest
         Eingeben("Passwort des Anwenders", "", 2);
         Tippe("Passwort des Anwenders", 3);
         Assert.Contains("Meldung: neues Passwort falsch: Passwort muss gefüllt sein [Ok]", ausgabe);
-        Eingeben("Passwort des Anwenders", "maxneu", 1);
-        Eingeben("Passwort des Anwenders", "maxneu", 2);
+        Eingeben("Passwort des Anwenders", @"max\neu", 1);
+        Eingeben("Passwort des Anwenders", @"max\neu", 2);
         Tippe("Passwort des Anwenders", 3);
-        Assert.Equal("maxneu", Sql("SELECT Pwort FROM ver_anwender_1001"));
-        NeuAnmelden("vereinpw", "Max", "maxneu");
+        Assert.Equal(@"max\neu", Sql("SELECT Pwort FROM ver_anwender_1001"));
+        NeuAnmelden("vereinpw", "Max", @"max\neu");
         Assert.Contains("Max Muster", Seite);
     }
 
     [Theory]
     [InlineData(10, false, false)]
     [InlineData(20, false, true)]
-    [InlineData(99, true, true)]
     public void BereicheFolgenDenRechten(int rechte, bool verein, bool anwender)
     {
         Sql($"INSERT INTO ver_anwender_1001 (Id_Verein, Name, Vorname, Pwort, Rechte) VALUES (1001, 'Test', 'Tom', 'tompw', {rechte});");

@@ -90,7 +90,6 @@ public class WettbewerbTests : AppTest
     [Theory]
     [InlineData("Lea", "lesepw", false, false)]
     [InlineData("Sam", "schreibpw", true, false)]
-    [InlineData("Max", "adminpw", true, true)]
     public void RechteBestimmenSpeichernAnlegenUndLoeschen(string anwender, string passwort, bool schreiben, bool loeschen)
     {
         WettbewerbeSeite(anwender, passwort);

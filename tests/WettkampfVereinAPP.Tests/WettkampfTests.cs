@@ -52,6 +52,8 @@ public class WettkampfTests : AppTest
         Assert.Equal("Tal Bernd Anzahl: 2 Ergebnis: 13 Schnitt: 6.5", Teilnehmer(seite, "Tal Bernd"));
         Assert.Equal("Ost Clara Anzahl: 1 Ergebnis: 0 Schnitt: 0", Teilnehmer(seite, "Ost Clara"));
         Assert.Contains("Weg Dora", seite);
+        Waehle("Ost Clara"); // gewählt gilt Runden_min ebenso
+        Assert.Equal("Ost Clara Anzahl: 1 Ergebnis: 0 Schnitt: 0", Teilnehmer(Seite, "Ost Clara"));
     }
 
     [Fact]
