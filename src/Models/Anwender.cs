@@ -288,7 +288,7 @@ public partial class Anwender : BaseViewModel
 
         byte[] response = client.UploadValues(uri, "POST", values);
         string responseString = Encoding.UTF8.GetString(response, 0, response.Length);
-        if (Convert.ToInt32(responseString[0]) > 65000)
+        if (responseString.Length > 0 && Convert.ToInt32(responseString[0]) > 65000)
         {
             jsonText = responseString.Remove(0, 1).TrimStart();
         }

@@ -380,9 +380,9 @@ namespace WettkampfVereinAPP.Models
         /// </summary>
         private static string SqlText(string? value)
         {
-            // Doubling single quotes keeps the text inside its SQL literal, so it's becomes it''s.
-            // Null becomes an empty literal.
-            return (value ?? string.Empty).Replace("'", "''");
+            // Doubling backslashes and single quotes keeps the text inside its SQL literal, so
+            // it's becomes it''s and a\b becomes a\\b. Null becomes an empty literal.
+            return (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "''");
         }
 
         #endregion

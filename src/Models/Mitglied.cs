@@ -157,9 +157,9 @@ namespace WettkampfVereinAPP.Models
         /// </summary>
         private static string SqlText(string? value)
         {
-            // Doubling single quotes keeps the text inside its SQL literal. Null becomes an empty
-            // literal.
-            return (value ?? string.Empty).Replace("'", "''");
+            // Doubling backslashes and single quotes keeps the text inside its SQL literal. Null
+            // becomes an empty literal.
+            return (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "''");
         }
 
         #endregion

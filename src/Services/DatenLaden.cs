@@ -32,7 +32,7 @@ public static class DatenLaden
             byte[] response2 = client.UploadValues(url, "POST", values);
 
             string responseInString = Encoding.UTF8.GetString(response2, 0, response2.Length);
-            if (Convert.ToInt32(responseInString[0]) > 65000)
+            if (responseInString.Length > 0 && Convert.ToInt32(responseInString[0]) > 65000)
             {
                 nachrichtAnApp = responseInString.Remove(0, 1).TrimStart();    // UNICODE FEFF wird entfernt
             }

@@ -37,7 +37,8 @@ namespace WettkampfVereinAPP.ViewModels
                 return;
             }
             String jsonString = DatenLaden.ladeMitSql(vereinWahl.Nummer, sqlbefehl);
-            anwenderListe = JsonSerializer.Deserialize<List<Anwender>>(jsonString);
+            if (!jsonString.Contains("Verein oder Benutzername oder Passwort falsch"))
+            { anwenderListe = JsonSerializer.Deserialize<List<Anwender>>(jsonString); }
 
             AnwenderListe.Clear();
             foreach (var anwender in anwenderListe)

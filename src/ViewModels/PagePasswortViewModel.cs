@@ -101,6 +101,13 @@ namespace WettkampfVereinAPP.ViewModels
                 return;
             }
 
+            if (string.IsNullOrWhiteSpace(PasswortNeu))
+            {
+                await Shell.Current.DisplayAlert("neues Passwort falsch",
+                    "Passwort muss gefüllt sein", "Ok");
+                return;
+            }
+
             string sqlString = $"update ver_verein set Pwort = '{SqlWert(PasswortNeu)}' where Id_Verein={vereinWahl.Nummer}";
 
             // Internet testen

@@ -82,7 +82,7 @@ namespace WettkampfVereinAPP.ViewModels
         [RelayCommand(CanExecute = nameof(ButtonSichtbar))]
         public async void UpdateWettkampf()
         {
-
+            if (WettbewerbWahl == null) { return; }
             Wettbewerb tmpWettbewerb = WettbewerbWahl;
 
             if (!TesteInternet.testeInternet())
@@ -111,6 +111,7 @@ namespace WettkampfVereinAPP.ViewModels
         [RelayCommand(CanExecute = nameof(ButtonSichtbarAdmin))]
         public async void LoeschenWettkampf()
         {
+            if (WettbewerbWahl == null) { return; }
             string frage;
             frage = $"Wettkampf {WettbewerbWahl.Name} löschen";
 

@@ -380,6 +380,7 @@ public partial class PageWettkampfViewModel : BaseViewModel
     [RelayCommand(CanExecute = nameof(ErgebnisAenderbar))]
     public async void NeuesErgebnisAnlegen()
     {
+        if (TeilnehmerWahl == null) { return; }
         if (!TesteInternet.testeInternet())
         {
             await Shell.Current.DisplayAlert("Kein Internet", "Bitte sorgen Sie für eine Internetverbindung", "Ok");
@@ -442,6 +443,7 @@ public partial class PageWettkampfViewModel : BaseViewModel
     [RelayCommand(CanExecute = nameof(ErgebnisAenderbar))]
     public async void UpdateErgebnis()
     {
+            if (ErgebnisWahl == null) { return; }
             ErgebnisWahl.Datum_letzte_AenderungDate = DateTime.Now;
             ErgebnisWahl.Geaendert_Von = string.Format("{0} {1}", anwenderWahl.Name, anwenderWahl.Vorname);
             if (!TesteInternet.testeInternet())
@@ -531,6 +533,7 @@ public partial class PageWettkampfViewModel : BaseViewModel
         TeilnehmerWahl.Runden = 0;
         TeilnehmerWahl.Anzahl_Ergebnisse = 0;
         TeilnehmerWahl.Ergebnis = 0;
+        TeilnehmerWahl.ErgebnisDurchschnitt = 0;
         if (wettbewerbWahl.SortUpBool)
         {
             TeilnehmerWahl.ListeErgebnis.Sort(

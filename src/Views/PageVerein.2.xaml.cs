@@ -149,7 +149,7 @@ namespace WettkampfVereinAPP.Views
 
                 Image imageSortUp = new Image();
                 // The first source applies in the light theme and the second in the dark theme.
-                imageSortUp.SetAppTheme<ImageSource>(Image.SourceProperty, "pfeilhoch_dunkel.png", "pfeilhoch_hell.png");
+                imageSortUp.SetAppTheme<ImageSource>(Image.SourceProperty, "pfeilhoch_hell.png", "pfeilhoch_dunkel.png");
                 // The arrow shows only while RbSortUp is true on the item.
                 imageSortUp.SetBinding(VisualElement.IsVisibleProperty, new Binding("RbSortUp"));
                 imageSortUp.MaximumHeightRequest = 15;

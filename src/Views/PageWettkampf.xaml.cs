@@ -206,7 +206,7 @@ public partial class PageWettkampf : ContentPage
         rundenInfo.SetBinding(Label.TextProperty, new Binding("WettbewerbRundenInfo"));
         rundenZeile.Add(rundenInfo);
         var pfeilHoch = new Image();
-        pfeilHoch.SetAppTheme<ImageSource>(Image.SourceProperty, "pfeilhoch_dunkel.png", "pfeilhoch_hell.png");
+        pfeilHoch.SetAppTheme<ImageSource>(Image.SourceProperty, "pfeilhoch_hell.png", "pfeilhoch_dunkel.png");
         pfeilHoch.SetBinding(IsVisibleProperty, new Binding("WettbewerbRbSortUp"));
         pfeilHoch.MaximumHeightRequest = 15;
         pfeilHoch.Margin = new Thickness(10, 0, 0, 0);

@@ -19,6 +19,9 @@ public class AnwenderTests : AppTest
         Assert.DoesNotContain("Otto", Seite);
         Tippe("nur aktive");
         Assert.Contains("Otto", Seite);
+        Sql("UPDATE ver_verein SET Id_Verein = 1002"); // der Server meldet: Verein falsch
+        Tippe("nur aktive");
+        Assert.DoesNotContain("Lea", Seite);
     }
 
     [Fact]

@@ -62,10 +62,10 @@ public class MitgliedTests : AppTest
         Bereich = "Mitglied ändern";
         Eingeben("Vorname:", "Anne");
         Eingeben("Vorname:", "Berger", 1);
-        Eingeben("Vorname:", "Senioren", 2);
+        Eingeben("Vorname:", @"Senioren\Halle", 2);
         Tippe("Vorname:", 3);
         Tippe("(Speichern)");
-        Assert.Equal("Anne\tBerger\tSenioren\t0", Sql("SELECT Vorname, Name, Info, Aktiv FROM ver_mitglied_1001 WHERE Id = 1"));
+        Assert.Equal("Anne\tBerger\tSenioren\\Halle\t0", Sql("SELECT Vorname, Name, Info, Aktiv FROM ver_mitglied_1001 WHERE Id = 1"));
         Assert.DoesNotContain("Berger Anne", Seite);
     }
 

@@ -33,6 +33,10 @@ public class PasswortTests : AppTest
         Eingeben("neues Passwort (nochmal):", "anders");
         Tippe("Passwort Ändern");
         Assert.Contains("Meldung: neues Passwort falsch: Eingabe neues Passwort ist nicht identisch [Ok]", ausgabe);
+        Eingeben("neues Passwort:", "");
+        Eingeben("neues Passwort (nochmal):", "");
+        Tippe("Passwort Ändern");
+        Assert.Contains("Meldung: neues Passwort falsch: Passwort muss gefüllt sein [Ok]", ausgabe);
         Assert.Equal("vereinpw", Sql("SELECT Pwort FROM ver_verein"));
 
         Eingeben("neues Passwort:", @"neu\pw");

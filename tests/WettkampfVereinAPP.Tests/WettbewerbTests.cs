@@ -82,6 +82,9 @@ public class WettbewerbTests : AppTest
         Assert.Equal("2", Sql("SELECT GROUP_CONCAT(Id) FROM ver_wettbewerb_1001"));
         Assert.Equal("2", Sql("SELECT GROUP_CONCAT(Id_wettbewerb) FROM ver_ergebnis_1001"));
         Assert.DoesNotContain("Halle", Seite);
+        Tippe("(Speichern)"); // nichts gewählt: nichts zu speichern oder löschen
+        Tippe("(Löschen)");
+        Assert.Single(ausgabe, z => z.StartsWith("Meldung:"));
 
         Tippe("Wettkampf");
         Assert.StartsWith("== Zuerst einen Wettbewerb auswählen ==", Seite);

@@ -113,9 +113,9 @@ public class WettkampfTests : AppTest
         Eingeben("Runde:", "2026-05-01", 1);
         Eingeben("Runde:", "12.5", 2);
         Tippe("Runde:", 3);
-        Eingeben("Runde:", "Regen", 4);
+        Eingeben("Runde:", @"Regen\Wind", 4);
         Tippe("(Speichern)");
-        Assert.Equal("5\t2026-05-01 00:00:00\t12.5\t0\tRegen",
+        Assert.Equal("5\t2026-05-01 00:00:00\t12.5\t0\tRegen\\Wind",
             Sql("SELECT Runde, Datum, Punkte, Eintrag_OK, Info FROM ver_ergebnis_1001 WHERE Id = 3"));
         string seite = Seite;
         Assert.DoesNotContain("Ergebnis ändern", seite);
