@@ -1,3 +1,4 @@
+using System.Collections.ObjectModel;
 using CommunityToolkit.Mvvm.Input;
 using WettkampfVereinAPP.Models;
 using WettkampfVereinAPP.ViewModels;
@@ -12,10 +13,7 @@ public partial class MainPage : ContentPage
     /// </summary>
     private static (string? Value, bool HasValue) GetTitle(MainPageViewModel? viewModel)
     {
-        // For single-step paths the local only mirrors the argument; the null check on viewModel
-        // guards the member access.
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { return (source.Title, true); }
+        if (viewModel is not null) { return (viewModel.Title, true); }
         return default;
     }
     /// <summary>
@@ -23,15 +21,14 @@ public partial class MainPage : ContentPage
     /// </summary>
     private static void SetTitle(MainPageViewModel? viewModel, string value)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { source.Title = value; }
+        if (viewModel is not null) { viewModel.Title = value; }
     }
     /// <summary>
     /// Returns the view model as the object whose change notifications decide when Title is read
     /// again. The same pattern holds for every method ending in Source, Owner or Parent.
     /// </summary>
     private static object? GetTitleSource(MainPageViewModel? viewModel)
-    { return (object?)viewModel; }
+    { return viewModel; }
 
     /// <summary>
     /// Walks two steps, view model then VereinWahl. If either is null the result is default, so
@@ -40,11 +37,10 @@ public partial class MainPage : ContentPage
     /// </summary>
     private static (int Value, bool HasValue) GetVereinNummer(MainPageViewModel? viewModel)
     {
-        object? source = (object?)viewModel;
         if (viewModel is not null) {
-            source = ((MainPageViewModel?)source).VereinWahl;
-                if (source is not null) { return (((Verein?)source).Nummer, true); }
-            }
+            Verein? verein = viewModel.VereinWahl;
+            if (verein is not null) { return (verein.Nummer, true); }
+        }
         return default;
     }
     /// <summary>
@@ -53,11 +49,10 @@ public partial class MainPage : ContentPage
     /// </summary>
     private static void SetVereinNummer(MainPageViewModel? viewModel, int value)
     {
-        object? source = (object?)viewModel;
         if (viewModel is not null) {
-            source = ((MainPageViewModel?)source).VereinWahl;
-                if (source is not null) { ((Verein?)source).Nummer = value; }
-            }
+            Verein? verein = viewModel.VereinWahl;
+            if (verein is not null) { verein.Nummer = value; }
+        }
     }
     /// <summary>
     /// For the nested club values the view model is reported as the source, while VereinWahl is the
@@ -65,7 +60,7 @@ public partial class MainPage : ContentPage
     /// are separate notifications.
     /// </summary>
     private static object? GetVereinNummerSource(MainPageViewModel? viewModel)
-    { return (object?)viewModel; }
+    { return viewModel; }
 
     /// <summary>
     /// Unlike the nullable helpers, this takes a non-null view model and dereferences it directly,
@@ -76,23 +71,21 @@ public partial class MainPage : ContentPage
 
     private static (string? Value, bool HasValue) GetVereinPasswort(MainPageViewModel? viewModel)
     {
-        object? source = (object?)viewModel;
         if (viewModel is not null) {
-            source = ((MainPageViewModel?)source).VereinWahl;
-                if (source is not null) { return (((Verein?)source).Passwort, true); }
-            }
+            Verein? verein = viewModel.VereinWahl;
+            if (verein is not null) { return (verein.Passwort, true); }
+        }
         return default;
     }
     private static void SetVereinPasswort(MainPageViewModel? viewModel, string value)
     {
-        object? source = (object?)viewModel;
         if (viewModel is not null) {
-            source = ((MainPageViewModel?)source).VereinWahl;
-                if (source is not null) { ((Verein?)source).Passwort = value; }
-            }
+            Verein? verein = viewModel.VereinWahl;
+            if (verein is not null) { verein.Passwort = value; }
+        }
     }
     private static object? GetVereinPasswortSource(MainPageViewModel? viewModel)
-    { return (object?)viewModel; }
+    { return viewModel; }
 
     /// <summary>
     /// The same club object as GetVereinWahl; it is used as the second link on the path to the
@@ -102,13 +95,12 @@ public partial class MainPage : ContentPage
 
     private static (IAsyncRelayCommand? Value, bool HasValue) GetLoginVereinCommand(MainPageViewModel? viewModel)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { return (source.LoginVereinCommand, true); }
+        if (viewModel is not null) { return (viewModel.LoginVereinCommand, true); }
         return default;
     }
 
     private static object? GetLoginVereinCommandSource(MainPageViewModel? viewModel)
-    { return (object?)viewModel; }
+    { return viewModel; }
 
     /// <summary>
     /// Returns the same command instance as GetLoginVereinCommand; both accessors exist so two
@@ -116,33 +108,30 @@ public partial class MainPage : ContentPage
     /// </summary>
     private static (IAsyncRelayCommand? Value, bool HasValue) GetLoginVereinCommandCopy(MainPageViewModel? viewModel)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { return (source.LoginVereinCommand, true); }
+        if (viewModel is not null) { return (viewModel.LoginVereinCommand, true); }
         return default;
     }
 
     private static object? GetLoginVereinCommandOwner(MainPageViewModel? viewModel)
-    { return (object?)viewModel; }
+    { return viewModel; }
 
     private static (string? Value, bool HasValue) GetVereinName(MainPageViewModel? viewModel)
     {
-        object? source = (object?)viewModel;
         if (viewModel is not null) {
-            source = ((MainPageViewModel?)source).VereinWahl;
-                if (source is not null) { return (((Verein?)source).Name, true); }
-            }
+            Verein? verein = viewModel.VereinWahl;
+            if (verein is not null) { return (verein.Name, true); }
+        }
         return default;
     }
     private static void SetVereinName(MainPageViewModel? viewModel, string value)
     {
-        object? source = (object?)viewModel;
         if (viewModel is not null) {
-            source = ((MainPageViewModel?)source).VereinWahl;
-                if (source is not null) { ((Verein?)source).Name = value; }
-            }
+            Verein? verein = viewModel.VereinWahl;
+            if (verein is not null) { verein.Name = value; }
+        }
     }
     private static object? GetVereinNameSource(MainPageViewModel? viewModel)
-    { return (object?)viewModel; }
+    { return viewModel; }
 
     private static object GetVereinNameParent(MainPageViewModel viewModel) { return viewModel.VereinWahl; }
 
@@ -152,30 +141,27 @@ public partial class MainPage : ContentPage
     /// </summary>
     private static (DateTime Value, bool HasValue) GetVereinDatumLizenzEnde(MainPageViewModel? viewModel)
     {
-        object? source = (object?)viewModel;
         if (viewModel is not null) {
-            source = ((MainPageViewModel?)source).VereinWahl;
-                if (source is not null) { return (((Verein?)source).DatumLizenzEnde, true); }
-            }
+            Verein? verein = viewModel.VereinWahl;
+            if (verein is not null) { return (verein.DatumLizenzEnde, true); }
+        }
         return default;
     }
     private static void SetVereinDatumLizenzEnde(MainPageViewModel? viewModel, DateTime value)
     {
-        object? source = (object?)viewModel;
         if (viewModel is not null) {
-            source = ((MainPageViewModel?)source).VereinWahl;
-                if (source is not null) { ((Verein?)source).DatumLizenzEnde = value; }
-            }
+            Verein? verein = viewModel.VereinWahl;
+            if (verein is not null) { verein.DatumLizenzEnde = value; }
+        }
     }
     private static object? GetVereinDatumSource(MainPageViewModel? viewModel)
-    { return (object?)viewModel; }
+    { return viewModel; }
 
     private static object GetVereinDatumParent(MainPageViewModel viewModel) { return viewModel.VereinWahl; }
 
     private static (bool Value, bool HasValue) GetVereinLoginOk(MainPageViewModel? viewModel)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { return (source.VereinLoginOk, true); }
+        if (viewModel is not null) { return (viewModel.VereinLoginOk, true); }
         return default;
     }
 
@@ -185,17 +171,14 @@ public partial class MainPage : ContentPage
     /// </summary>
     private static void SetVereinLoginOk(MainPageViewModel? viewModel, bool value)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { source.VereinLoginOk = value; }
+        if (viewModel is not null) { viewModel.VereinLoginOk = value; }
     }
     private static object? GetVereinLoginOkSource(MainPageViewModel? viewModel)
-    { return (object?)viewModel; }
+    { return viewModel; }
 
-    private static (System.Collections.ObjectModel.ObservableCollection<Anwender>?
-        Value, bool HasValue) GetAnwenderListe(MainPageViewModel? viewModel)
+    private static (ObservableCollection<Anwender>? Value, bool HasValue) GetAnwenderListe(MainPageViewModel? viewModel)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { return (source.AnwenderListe, true); }
+        if (viewModel is not null) { return (viewModel.AnwenderListe, true); }
         return default;
     }
 
@@ -203,20 +186,16 @@ public partial class MainPage : ContentPage
     /// Replaces the whole collection. Views bound to the old ObservableCollection see changes to
     /// the new one only after this property raises its change notification.
     /// </summary>
-    private static void
-    SetAnwenderListe(MainPageViewModel? viewModel, System.
-        Collections.ObjectModel.ObservableCollection<Anwender> value)
+    private static void SetAnwenderListe(MainPageViewModel? viewModel, ObservableCollection<Anwender> value)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { source.AnwenderListe = value; }
+        if (viewModel is not null) { viewModel.AnwenderListe = value; }
     }
     private static object? GetAnwenderListeSource(MainPageViewModel? viewModel)
-    { return (object?)viewModel; }
+    { return viewModel; }
 
     private static (Anwender? Value, bool HasValue) GetAnwenderWahl(MainPageViewModel? viewModel)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { return (source.AnwenderWahl, true); }
+        if (viewModel is not null) { return (viewModel.AnwenderWahl, true); }
         return default;
     }
     /// <summary>
@@ -224,17 +203,15 @@ public partial class MainPage : ContentPage
     /// </summary>
     private static void SetAnwenderWahl(MainPageViewModel? viewModel, Anwender value)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { source.AnwenderWahl = value; }
+        if (viewModel is not null) { viewModel.AnwenderWahl = value; }
     }
 
     private static object? GetAnwenderWahlSource(MainPageViewModel? viewModel)
-    { return (object?)viewModel; }
+    { return viewModel; }
 
     private static (string? Value, bool HasValue) GetPasswort(MainPageViewModel? viewModel)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { return (source.Passwort, true); }
+        if (viewModel is not null) { return (viewModel.Passwort, true); }
         return default;
     }
 
@@ -244,64 +221,57 @@ public partial class MainPage : ContentPage
     /// </summary>
     private static void SetPasswort(MainPageViewModel? viewModel, string value)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { source.Passwort = value; }
+        if (viewModel is not null) { viewModel.Passwort = value; }
     }
     private static object? GetPasswortSource(MainPageViewModel? viewModel)
-    { return (object?)viewModel; }
+    { return viewModel; }
 
     private static (IAsyncRelayCommand? Value, bool HasValue) GetLoginAnwenderCommand(MainPageViewModel? viewModel)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { return (source.LoginAnwenderCommand, true); }
+        if (viewModel is not null) { return (viewModel.LoginAnwenderCommand, true); }
         return default;
     }
 
     private static object? GetLoginAnwenderCommandSource(MainPageViewModel? viewModel)
-    { return (object?)viewModel; }
+    { return viewModel; }
 
     /// <summary>
     /// Same instance as GetLoginAnwenderCommand, for a second use on the page.
     /// </summary>
     private static (IAsyncRelayCommand? Value, bool HasValue) GetLoginAnwenderCommandCopy(MainPageViewModel? viewModel)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { return (source.LoginAnwenderCommand, true); }
+        if (viewModel is not null) { return (viewModel.LoginAnwenderCommand, true); }
         return default;
     }
 
     private static object? GetLoginAnwenderCommandOwner(MainPageViewModel? viewModel)
-    { return (object?)viewModel; }
+    { return viewModel; }
 
     private static (bool Value, bool HasValue) GetAnwenderLoginOk(MainPageViewModel? viewModel)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { return (source.AnwenderLoginOk, true); }
+        if (viewModel is not null) { return (viewModel.AnwenderLoginOk, true); }
         return default;
     }
 
     private static void SetAnwenderLoginOk(MainPageViewModel? viewModel, bool value)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { source.AnwenderLoginOk = value; }
+        if (viewModel is not null) { viewModel.AnwenderLoginOk = value; }
     }
     private static object? GetAnwenderLoginOkSource(MainPageViewModel? viewModel)
-    { return (object?)viewModel; }
+    { return viewModel; }
 
     private static (string? Value, bool HasValue) GetAnwenderName(MainPageViewModel? viewModel)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { return (source.AnwenderName, true); }
+        if (viewModel is not null) { return (viewModel.AnwenderName, true); }
         return default;
     }
 
     private static void SetAnwenderName(MainPageViewModel? viewModel, string value)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { source.AnwenderName = value; }
+        if (viewModel is not null) { viewModel.AnwenderName = value; }
     }
     private static object? GetAnwenderNameSource(MainPageViewModel? viewModel)
-    { return (object?)viewModel; }
+    { return viewModel; }
 
     /// <summary>
     /// Only a getter is defined for Rechte_string here, so the rights text is read from the page
@@ -309,15 +279,14 @@ public partial class MainPage : ContentPage
     /// </summary>
     private static (string? Value, bool HasValue) GetAnwenderRechteString(MainPageViewModel? viewModel)
     {
-        object? source = (object?)viewModel;
         if (viewModel is not null) {
-            source = ((MainPageViewModel?)source).AnwenderWahl;
-                if (source is not null) { return (((Anwender?)source).Rechte_string, true); }
-            }
+            Anwender? anwender = viewModel.AnwenderWahl;
+            if (anwender is not null) { return (anwender.Rechte_string, true); }
+        }
         return default;
     }
     private static object? GetAnwenderRechteSource(MainPageViewModel? viewModel)
-    { return (object?)viewModel; }
+    { return viewModel; }
 
     /// <summary>
     /// Returns the chosen user as the intermediate object on the path to Rechte_string; a change of
@@ -327,43 +296,39 @@ public partial class MainPage : ContentPage
 
     private static (IAsyncRelayCommand? Value, bool HasValue) GetPageAnwenderStartCommand(MainPageViewModel? viewModel)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { return (source.PageAnwenderStartCommand, true); }
+        if (viewModel is not null) { return (viewModel.PageAnwenderStartCommand, true); }
         return default;
     }
 
     private static object? GetPageAnwenderStartCommandSource(MainPageViewModel? viewModel)
-    { return (object?)viewModel; }
+    { return viewModel; }
 
     private static (IAsyncRelayCommand? Value, bool HasValue) GetPagePasswortStartCommand(MainPageViewModel? viewModel)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { return (source.PagePasswortStartCommand, true); }
+        if (viewModel is not null) { return (viewModel.PagePasswortStartCommand, true); }
         return default;
     }
 
     private static object? GetPagePasswortStartCommandSource(MainPageViewModel? viewModel)
-    { return (object?)viewModel; }
+    { return viewModel; }
 
     private static (IAsyncRelayCommand? Value, bool HasValue) GetPageDokuStartCommand(MainPageViewModel? viewModel)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { return (source.PageDokuStartCommand, true); }
+        if (viewModel is not null) { return (viewModel.PageDokuStartCommand, true); }
         return default;
     }
 
     private static object? GetPageDokuStartCommandSource(MainPageViewModel? viewModel)
-    { return (object?)viewModel; }
+    { return viewModel; }
 
     private static (IRelayCommand? Value, bool HasValue) GetAbmeldenCommand(MainPageViewModel? viewModel)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { return (source.AbmeldenCommand, true); }
+        if (viewModel is not null) { return (viewModel.AbmeldenCommand, true); }
         return default;
     }
 
     private static object? GetAbmeldenCommandSource(MainPageViewModel? viewModel)
-    { return (object?)viewModel; }
+    { return viewModel; }
 
     /// <summary>
     /// Same instance as GetAbmeldenCommand. This is an IRelayCommand, not an async one, so logging
@@ -371,11 +336,10 @@ public partial class MainPage : ContentPage
     /// </summary>
     private static (IRelayCommand? Value, bool HasValue) GetAbmeldenCommandCopy(MainPageViewModel? viewModel)
     {
-        MainPageViewModel? source = viewModel;
-        if (viewModel is not null) { return (source.AbmeldenCommand, true); }
+        if (viewModel is not null) { return (viewModel.AbmeldenCommand, true); }
         return default;
     }
 
     private static object? GetAbmeldenCommandOwner(MainPageViewModel? viewModel)
-    { return (object?)viewModel; }
+    { return viewModel; }
 }
