@@ -250,7 +250,6 @@ public partial class PageWettkampf : ContentPage
         var teilnehmerVorlage = new DataTemplate();
         var teilnehmerVorlageScope = new ParticipantTemplateScope
         {
-            parentValues = new object[] { teilnehmerVorlage, TeilnehmerListe, SeitenLayout, this },
             root = this,
         };
         teilnehmerVorlage.LoadTemplate = teilnehmerVorlageScope.LoadDataTemplate;
@@ -293,7 +292,6 @@ public partial class PageWettkampf : ContentPage
         var ergebnisVorlage = new DataTemplate();
         var ergebnisVorlageScope = new ResultTemplateScope
         {
-            parentValues = new object[] { ergebnisVorlage, TeilnehmerErgebnisListe, TeilnehmerDetail, SeitenLayout, this },
             root = this,
         };
         ergebnisVorlage.LoadTemplate = ergebnisVorlageScope.LoadDataTemplate;
@@ -509,7 +507,6 @@ public partial class PageWettkampf : ContentPage
 
     private sealed class ParticipantTemplateScope
     {
-        public object[] parentValues;
         public PageWettkampf root;
 
         /// <summary>
@@ -546,7 +543,6 @@ public partial class PageWettkampf : ContentPage
 
     private sealed class ResultTemplateScope
     {
-        public object[] parentValues;
         public PageWettkampf root;
 
         /// <summary>
