@@ -135,20 +135,15 @@ public partial class Anwender : BaseViewModel
         get => _rechte;
         set
         {
-            bool ok = true;           
-            if(ok)
+            if (_rechte != value)
             {
-                if (_rechte != value)
-                {
-                    _rechte = value;
-                    if (Rechte == (int)Rechte_enum.Lesen)
-                    { RechteEnum = Rechte_enum.Lesen; }
-                    else if (Rechte == (int)Rechte_enum.Schreiben)
-                    { RechteEnum = Rechte_enum.Schreiben; }
-                    else { RechteEnum = Rechte_enum.Admin; }
-                }
+                _rechte = value;
+                if (Rechte == (int)Rechte_enum.Lesen)
+                { RechteEnum = Rechte_enum.Lesen; }
+                else if (Rechte == (int)Rechte_enum.Schreiben)
+                { RechteEnum = Rechte_enum.Schreiben; }
+                else { RechteEnum = Rechte_enum.Admin; }
             }
-          
         }
     }
 
@@ -213,7 +208,7 @@ public partial class Anwender : BaseViewModel
             if (value != null)
             {
                 datum_anmeldung = value;
-                Datum_AnmeldungDate = (DateTime?)DateTime.Parse(datum_anmeldung);
+                Datum_AnmeldungDate = DateTime.Parse(datum_anmeldung);
             }
             else
             {
@@ -225,7 +220,7 @@ public partial class Anwender : BaseViewModel
 
     public DateTime? Datum_AnmeldungDate
     {
-        get => (DateTime?)datum_anmeldungDate;
+        get => datum_anmeldungDate;
         set
         {
             if (value != null)
@@ -275,7 +270,6 @@ public partial class Anwender : BaseViewModel
     public static List<Anwender> anwenderListeLaden()
     {
         List<Anwender> anwenderLaden = new List<Anwender>();
-        Anwender anwender = new Anwender();
         string jsonText;
         using var client = new System.Net.WebClient();
         var values = new System.Collections.Specialized.NameValueCollection();

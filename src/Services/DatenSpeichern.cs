@@ -1,8 +1,6 @@
 using System.Collections.Specialized;
 using System.Net;
-using System.Runtime.Intrinsics.Arm;
 using System.Text;
-using System.Text.Json.Nodes;
 
 namespace WettkampfVereinAPP.Services
 {
@@ -10,7 +8,6 @@ namespace WettkampfVereinAPP.Services
     {
         public static string speichernMitSql(int verein,string sqlText)
         {
-            JsonArray jsonResult = new JsonArray();
             using (WebClient client = new WebClient())
             {
 

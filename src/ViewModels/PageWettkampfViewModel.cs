@@ -352,7 +352,7 @@ public partial class PageWettkampfViewModel : BaseViewModel
         liste = DatenLaden.ladeMitSql(vereinWahl.Nummer, sqlText);
         if (!liste.StartsWith("Verein"))
         {
-            listeE = JsonSerializer.Deserialize<List<Ergebnis>>(liste); ;
+            listeE = JsonSerializer.Deserialize<List<Ergebnis>>(liste);
         }
         ErgebnisListe.Clear();
         foreach (Ergebnis e in listeE)
@@ -426,7 +426,7 @@ public partial class PageWettkampfViewModel : BaseViewModel
             liste = DatenLaden.ladeMitSql(vereinWahl.Nummer, sqlText);
             if (!liste.StartsWith("Verein"))
             {
-                listeE = JsonSerializer.Deserialize<List<Ergebnis>>(liste); ;
+                listeE = JsonSerializer.Deserialize<List<Ergebnis>>(liste);
             }
             if (listeE.Count > 0)
             {

@@ -21,7 +21,7 @@ public partial class PageVerein : ContentPage
     {
         // CbRechtSchreiben is hidden and driven by the view model through its binding, so this
         // handler is what turns write rights into the enabled state of the create button.
-        if((bool)CbRechtSchreiben.IsChecked)
+        if(CbRechtSchreiben.IsChecked)
             ButtonNeuenWettbewerbAnlegen.IsEnabled = true;
         else
             ButtonNeuenWettbewerbAnlegen.IsEnabled = false;
