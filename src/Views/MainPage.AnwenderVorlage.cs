@@ -11,7 +11,7 @@ public partial class MainPage : ContentPage
         {
             // The page resources must define "Auflistung", or the lookup throws each time an entry
             // is built.
-            Grid wettkampfvorne = new Grid
+            Grid gridAnwender = new Grid
             {
                 Padding = 2,
                 Style = (Style)Resources["Auflistung"],
@@ -26,7 +26,7 @@ public partial class MainPage : ContentPage
                         }
             };
 
-            Grid wettkampfhinten = new Grid
+            Grid gridAnwenderDaten = new Grid
             {
                 RowDefinitions =
                 {
@@ -47,14 +47,14 @@ public partial class MainPage : ContentPage
                 Margin = new Thickness(0, 0, 0, 0)
             };
             vorname.SetBinding(Label.TextProperty, nameof(Anwender.Vorname));
-            wettkampfhinten.Add(vorname, 0, 0);
+            gridAnwenderDaten.Add(vorname, 0, 0);
 
             Label name = new Label
             {
                 Margin = new Thickness(10, 0, 0, 0)
             };
             name.SetBinding(Label.TextProperty, nameof(Anwender.Name));
-            wettkampfhinten.Add(name, 1, 0);
+            gridAnwenderDaten.Add(name, 1, 0);
 
             // In the Star column, End alignment pushes the rights to the right edge of the
             // remaining width.
@@ -64,7 +64,7 @@ public partial class MainPage : ContentPage
                 Margin = new Thickness(10, 0, 0, 0)
             };
             rechte.SetBinding(Label.TextProperty, nameof(Anwender.Rechte_string));
-            wettkampfhinten.Add(rechte, 2, 0);
+            gridAnwenderDaten.Add(rechte, 2, 0);
 
             Line trennlinie = new Line
             {
@@ -76,13 +76,13 @@ public partial class MainPage : ContentPage
             // Without the span, the 500-wide line would sit in the first Auto column and widen it
             // past the first name.
             Grid.SetColumnSpan(trennlinie, 3);
-            wettkampfhinten.Add(trennlinie, 0, 1);
+            gridAnwenderDaten.Add(trennlinie, 0, 1);
 
             // The inner grid sits only in the outer 2* column, so the entry gets two thirds of the
             // width: of 300 units, 200 hold it and 100 stay empty.
-            wettkampfvorne.Add(wettkampfhinten, 0, 0);
+            gridAnwender.Add(gridAnwenderDaten, 0, 0);
 
-            return wettkampfvorne;
+            return gridAnwender;
         });
     }
 }
